@@ -1,0 +1,8 @@
+// Stand-in for the engine's scene loading: example/ loads the requested scene after the frame.
+namespace UnityEngine.SceneManagement;
+
+public static class SceneManager
+{
+    public static string requested;
+    public static void LoadScene(string sceneName) => requested = sceneName;
+}

@@ -10,7 +10,6 @@ string line;
 while ((line = Console.ReadLine()) != null)
     Console.WriteLine(scene.Frame(line));
 
-// SampleScene as the scripts expect it, and the engine's frame loop.
 public class SampleScene
 {
     public GameObject player, ground, shelf, eagle, camera;
@@ -44,7 +43,6 @@ public class SampleScene
         new GameObject("Death", "Death");
         camera = new GameObject("Main Camera");
         camera.AddComponent<CameraTracing>().target = player.transform;
-        camera.transform.position = new Vector3(0, 0, -10);
         Send("Start");
     }
 

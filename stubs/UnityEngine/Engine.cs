@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine, not the engine: only what src/ and example/ call.
-// No rendering and no collision detection; example/ feeds input and contacts.
+// A plain stand-in for the Unity engine: only what src/ and example/ call; no rendering or collision detection.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +22,6 @@ public class MonoBehaviour : Component
 
 public class GameObject
 {
-    // The loaded scene's objects.
     public static List<GameObject> scene = new();
     public string name, tag;
     public Transform transform;
@@ -93,7 +91,6 @@ public class Rigidbody2D : Component
 {
     public Vector2 velocity;
     public float gravityScale = 1;
-    // An impulse at mass 1.
     public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force;
 }
 
@@ -104,21 +101,15 @@ public class Animator : Component
     public void SetBool(string name, bool value) => values[name] = value;
 }
 
-public class PlatformEffector2D : Component
-{
-    public float rotationalOffset;
-}
+public class PlatformEffector2D : Component { public float rotationalOffset; }
 
 public class Collider2D : Component { }
 
-public class Collision2D
-{
-    public Transform transform;
-}
+public class Collision2D { public Transform transform; }
 
 public enum KeyCode { Space, Q, E, W, S }
 
-// Fed by example/ each frame: the Horizontal axis, the keys held, and those first held this frame.
+// Fed by example/: the Horizontal axis, the keys held, and those first held this frame.
 public static class Input
 {
     public static float horizontal;
@@ -128,7 +119,4 @@ public static class Input
     public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 }
 
-public static class Time
-{
-    public static float deltaTime = 0.02f;
-}
+public static class Time { public static float deltaTime = 0.02f; }

@@ -1,4 +1,4 @@
-// Stand-in for the engine's scene loading: example/ loads the requested scene after the frame.
+// Stand-in for the engine's scene loading; example/ loads the scene asked for.
 namespace UnityEngine.SceneManagement;
 
 public static class SceneManager

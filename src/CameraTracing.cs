@@ -3,7 +3,7 @@ using UnityEngine;
 public class CameraTracing : MonoBehaviour
 {
     public Transform target;
-    private Vector3 deltaTarget;
+    private Vector3 restPosition;
 
     // Start is called before the first frame update
     void Start()
@@ -21,11 +21,11 @@ public class CameraTracing : MonoBehaviour
             target.position.y > transform.position.y + 0.5f ||
             target.position.y < transform.position.y - 0.5f)
         {
-            transform.position += (target.position - deltaTarget) * Time.deltaTime;
+            transform.position += (target.position - restPosition) * Time.deltaTime;
         }
         else
         {
-            deltaTarget = transform.position;
+            restPosition = transform.position;
         }
         // Z is held at -10 to keep the camera in front of the 2D scene.
         transform.position = new Vector3(transform.position.x, transform.position.y, -10);

@@ -6,7 +6,7 @@ public class Player : MonoBehaviour
     public Animator moveAnimator;
     public Rigidbody2D rigid;
     public Vector3 movement;
-    private float deltaSpeed;
+    private float lastSpeed;
     private float speed;
     private bool jumping = false;
     private bool climbing = false;
@@ -30,11 +30,11 @@ public class Player : MonoBehaviour
         // Keeps the last clear direction, so the player still faces it after stopping.
         if (movement.magnitude > 0.1f)
         {
-            deltaSpeed = speed;
+            lastSpeed = speed;
         }
 
-        // deltaSpeed starts at 0, so before any input the player faces left.
-        if (deltaSpeed > 0)
+        // lastSpeed starts at 0, so before any input the player faces left.
+        if (lastSpeed > 0)
         {
             transform.eulerAngles = new Vector3(0, 0, 0);
         }
